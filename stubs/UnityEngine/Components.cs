@@ -62,9 +62,10 @@ namespace UnityEngine
             {
                 foreach (GameObject gameObject in GameObject.all)
                 {
-                    if (gameObject != null && gameObject.CompareTag("MainCamera") && gameObject.GetComponent<Camera>() != null)
+                    Camera camera = gameObject.GetComponent<Camera>();
+                    if (camera != null && gameObject.CompareTag("MainCamera"))
                     {
-                        return gameObject.GetComponent<Camera>();
+                        return camera;
                     }
                 }
                 return null;
