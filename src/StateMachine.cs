@@ -159,15 +159,14 @@ public class StateMachine : MonoBehaviour
             particletrail.SetActive(false);
         }
 
-        // With the defaults, Move ends at 0.1 + 8 = 8.1 speed, far above the 0.1 needed to enter
-        // it. A trail turned on between 3 and 8.1 is switched off again in the same call.
-        if (rb.linearVelocity.magnitude <= movementThreshold + AdditionNumberMovement)
+        // Move ends at the same movementThreshold that starts it.
+        if (rb.linearVelocity.magnitude <= movementThreshold)
         {
             SwitchState(State.Idle);
             particletrail.SetActive(false);
             return;
         }
-        // Reached only while still fast, because the slow-down check returns first.
+        // Reached while still moving, because the slow-down check returns first.
         if (Ball.Popped)
         {
             SwitchState(State.Pop);
@@ -184,7 +183,7 @@ public class StateMachine : MonoBehaviour
 
         // BumpTimer counts from 0.5 to 0.1, about 0.4 seconds, before leaving to Idle when slow or
         // to Move otherwise.
-        if (rb.linearVelocity.magnitude <= movementThreshold + AdditionNumberMovement && BumpTimer <= 0.1f)
+        if (rb.linearVelocity.magnitude <= movementThreshold && BumpTimer <= 0.1f)
         {
             SwitchState(State.Idle);
             BumpTimer = 0.5f;
@@ -229,6 +228,7 @@ public class StateMachine : MonoBehaviour
         {
 
             SwitchState(State.Bump);
+            didpop = false;
         }
     }
 

@@ -181,11 +181,14 @@ public class JobTests
     [Fact]
     public void StateFollowsTheBallWithOneBoolAndTheTrailWhileFast()
     {
-        string output = Play("Blockout", "", "Vertical=1 x45");
+        string output = Play("Blockout", "", "Vertical=1 x20", "Vertical=1 x25");
 
         string[] statuses = Statuses(output);
         Assert.EndsWith("state Idle Trail off Key on Door on Screen1 off Screen2 off", statuses[0]);
+        Assert.Contains("speed 4.00", statuses[1]);
         Assert.Contains("state Move Trail on", statuses[1]);
+        Assert.Contains("state Move Trail on", statuses[2]);
+        Assert.DoesNotContain("Move\nIdle", output);
         Assert.Equal(46, output.Split('\n').Count(line => line == "Idle" || line == "Move"));
     }
 
@@ -201,17 +204,22 @@ public class JobTests
     [Fact]
     public void WallHitBumpsForAbout0Point4Seconds()
     {
-        string[] statuses = Statuses(Play("Blockout", "", "hit:Wall", "x17", "x3"));
+        string output = Play("Blockout", "", "hit:Wall", "x17", "x3", "Vertical=1 x10", "hit:Wall Vertical=1 x25");
 
+        string[] statuses = Statuses(output);
         Assert.Contains("state Bump Trail", statuses[1]);
         Assert.Contains("state Bump Trail", statuses[2]);
         Assert.Contains("state Idle Trail", statuses[3]);
+        Assert.Single(output.Split("Bump\nIdle").Skip(1));
+        Assert.Contains("Bump\nMove", output);
     }
 
-    [Fact]
-    public void FastBallInASpikePopsRespawnsAndReturnsToMove()
+    [Theory]
+    [InlineData("Vertical=1 x45")]
+    [InlineData("Vertical=1 x10")]
+    public void MovingBallInASpikePopsRespawnsAndReturnsToMove(string roll)
     {
-        string output = Play("Blockout", "Vertical=1 x45", "enter:Spike", "x240", "x10");
+        string output = Play("Blockout", roll, "enter:Spike", "x240", "x10");
 
         string[] statuses = Statuses(output);
         Assert.Contains("state Pop Trail", statuses[1]);
