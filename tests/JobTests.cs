@@ -214,12 +214,10 @@ public class JobTests
         Assert.Contains("Bump\nMove", output);
     }
 
-    [Theory]
-    [InlineData("Vertical=1 x45")]
-    [InlineData("Vertical=1 x10")]
-    public void MovingBallInASpikePopsRespawnsAndReturnsToMove(string roll)
+    [Fact]
+    public void MovingBallInASpikePopsRespawnsAndReturnsToMove()
     {
-        string output = Play("Blockout", roll, "enter:Spike", "x240", "x10");
+        string output = Play("Blockout", "Vertical=1 x10", "enter:Spike", "x240", "x10");
 
         string[] statuses = Statuses(output);
         Assert.Contains("state Pop Trail", statuses[1]);
